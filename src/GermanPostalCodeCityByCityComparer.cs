@@ -1,0 +1,34 @@
+namespace IdleMonitor
+{
+	public class GermanPostalCodeCityByCityComparer : SortComparerBase
+	{
+		public override int Compare(object x, object y)
+		{
+			if (this.sortorder == IdleMonitor.SortOrder.None)
+			{
+				return 0;
+			}
+
+			if (this.HasEmptyValue(x, y))
+			{
+				return this.CompareEmpty(x, y);
+			}
+
+			string sx = x.ToString();
+			string sy = y.ToString();
+			// Skips the first six characters, assumed to be a five-digit code plus separator;
+			// shorter strings throw ArgumentOutOfRangeException.
+			sx = sx.Substring(6);
+			sy = sy.Substring(6);
+
+			if (this.sortorder == IdleMonitor.SortOrder.Ascending)
+			{
+				return string.Compare(sx, sy);
+			}
+			else
+			{
+				return string.Compare(sy, sx);
+			}
+		}
+	}
+}
