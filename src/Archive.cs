@@ -1,5 +1,6 @@
 using System;
 using System.Data.SQLite;
+using System.Globalization;
 using System.Collections.Generic;
 
 namespace IdleMonitor
@@ -8,6 +9,9 @@ namespace IdleMonitor
 	{
 		private const int CURRENT_VERSION = 1;
 		private const string DB_FILE = "database.db";
+		// Dates are stored in one sortable text, whatever the culture, so that comparing the text
+		// compares the instants.
+		private const string DATE_FORMAT = "yyyy-MM-dd HH:mm:ss";
 
 		public void CreateTables()
 		{
@@ -137,9 +141,7 @@ namespace IdleMonitor
 						command.Parameters.AddWithValue("@memory", computerMemory);
 						command.Parameters.AddWithValue("@cpu_usage_rate", computerCpuUsageRate);
 						command.Parameters.AddWithValue("@memory_usage_rate", computerMemoryUsageRate);
-						// Dates are stored as culture-dependent text from DateTime.ToString, so
-						// reading them back assumes the same culture.
-						command.Parameters.AddWithValue("@last_update", computerDate.ToString());
+						command.Parameters.AddWithValue("@last_update", computerDate.ToString(DATE_FORMAT, CultureInfo.InvariantCulture));
 
 						command.ExecuteNonQuery();
 						// Reads the new id back by IP rather than using the last insert id, so the
@@ -170,7 +172,7 @@ namespace IdleMonitor
 						command.Parameters.AddWithValue("@memory", computerMemory);
 						command.Parameters.AddWithValue("@cpu_usage_rate", computerCpuUsageRate);
 						command.Parameters.AddWithValue("@memory_usage_rate", computerMemoryUsageRate);
-						command.Parameters.AddWithValue("@last_update", computerDate.ToString());
+						command.Parameters.AddWithValue("@last_update", computerDate.ToString(DATE_FORMAT, CultureInfo.InvariantCulture));
 
 						command.ExecuteNonQuery();
 					}
@@ -218,9 +220,7 @@ namespace IdleMonitor
 							+ "    , @user_mode_time"
 							+ ")";
 						command.Parameters.AddWithValue("@computer_id", cid.Value);
-						// The date is culture-formatted text, so range queries on it compare
-						// strings, not instants.
-						command.Parameters.AddWithValue("@date", date.ToString());
+						command.Parameters.AddWithValue("@date", date.ToString(DATE_FORMAT, CultureInfo.InvariantCulture));
 						command.Parameters.AddWithValue("@process_name", processName);
 						command.Parameters.AddWithValue("@process_id", processId);
 						command.Parameters.AddWithValue("@kernel_mode_time", kernelModeTime);
@@ -314,10 +314,10 @@ namespace IdleMonitor
 						+ " ORDER BY"
 						+ "    date DESC";
 					command.Parameters.AddWithValue("@computer_id", computerId);
-					command.Parameters.AddWithValue("@start_date", startDate.ToString());
+					command.Parameters.AddWithValue("@start_date", startDate.ToString(DATE_FORMAT, CultureInfo.InvariantCulture));
 					// Adding one day makes the end date inclusive: an end of 5 March selects rows
 					// before 6 March 00:00.
-					command.Parameters.AddWithValue("@end_date", endDate.AddDays(1).ToString());
+					command.Parameters.AddWithValue("@end_date", endDate.AddDays(1).ToString(DATE_FORMAT, CultureInfo.InvariantCulture));
 
 					using (SQLiteDataReader reader = command.ExecuteReader())
 					{
