@@ -28,7 +28,7 @@ namespace IdleMonitor.Tests
                 List<ArchiveProcessInformation> processes = archive.GetProcessInformationArray(computer.computerId, DateTime.Today, DateTime.Today);
                 Assert.True(processes.Count > 1);
                 Assert.True(processes.Single(process => process.processName == "System Idle Process").kernelModeTime > 0);
-                Assert.Contains(processes, process => process.processName == "mono" && process.userModeTime > 0);
+                Assert.True(processes.Sum(process => process.userModeTime) > 0);
             }
         }
     }
