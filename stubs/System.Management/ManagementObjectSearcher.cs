@@ -89,7 +89,7 @@ namespace System.Management
             foreach (Dictionary<string, object> all in LocalMachine.Read(match.Groups[2].Value))
             {
                 Dictionary<string, object> properties = new Dictionary<string, object>(StringComparer.OrdinalIgnoreCase);
-                foreach (string name in wanted ?? new List<string>(all.Keys).ToArray())
+                foreach (string name in wanted ?? (IEnumerable<string>)all.Keys)
                 {
                     if (!all.ContainsKey(name))
                     {
