@@ -263,8 +263,6 @@ namespace IdleMonitor
 					{
 						while (reader.Read())
 						{
-							// Columns are parsed with int.Parse, so a NULL memory or usage value
-							// stored by SetComputer throws FormatException here.
 							result.Add(
 								new ArchiveComputerInformation(
 									int.Parse(reader["id"].ToString())
@@ -273,9 +271,9 @@ namespace IdleMonitor
 									, reader["os"].ToString()
 									, reader["sp"].ToString()
 									, reader["cpu"].ToString()
-									, int.Parse(reader["memory"].ToString())
-									, int.Parse(reader["cpu_usage_rate"].ToString())
-									, int.Parse(reader["memory_usage_rate"].ToString())
+									, reader["memory"] is DBNull ? (int?)null : int.Parse(reader["memory"].ToString())
+									, reader["cpu_usage_rate"] is DBNull ? (int?)null : int.Parse(reader["cpu_usage_rate"].ToString())
+									, reader["memory_usage_rate"] is DBNull ? (int?)null : int.Parse(reader["memory_usage_rate"].ToString())
 									, DateTime.Parse(reader["last_update"].ToString())
 								)
 							);

@@ -13,9 +13,9 @@ namespace IdleMonitor
 		public string computerOs;
 		public string computerSp;
 		public string computerCpu;
-		public int computerMemory;
-		public int computerCpuUsageRate;
-		public int computerMemoryUsageRate;
+		public int? computerMemory;
+		public int? computerCpuUsageRate;
+		public int? computerMemoryUsageRate;
 		public DateTime computerLastUpdate;
 
 		public ArchiveComputerInformation(
@@ -25,9 +25,9 @@ namespace IdleMonitor
 			, string computerOs
 			, string computerSp
 			, string computerCpu
-			, int computerMemory
-			, int computerCpuUsageRate
-			, int computerMemoryUsageRate
+			, int? computerMemory
+			, int? computerCpuUsageRate
+			, int? computerMemoryUsageRate
 			, DateTime computerLastUpdate
 		)
 		{

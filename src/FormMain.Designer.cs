@@ -308,7 +308,7 @@ namespace IdleMonitor
         private System.Windows.Forms.Label labelComputers;
         internal System.Windows.Forms.TextBox textBoxComputers;
         private System.Windows.Forms.Label labelDomain;
-        private System.Windows.Forms.TextBox textBoxDomain;
+        internal System.Windows.Forms.TextBox textBoxDomain;
         private System.Windows.Forms.Label labelUser;
         private System.Windows.Forms.TextBox textBoxUser;
         private System.Windows.Forms.Label labelPassword;

@@ -16,10 +16,10 @@ namespace IdleMonitor
 
 			string sx = x.ToString();
 			string sy = y.ToString();
-			// Skips the first six characters, assumed to be a five-digit code plus separator;
-			// shorter strings throw ArgumentOutOfRangeException.
-			sx = sx.Substring(6);
-			sy = sy.Substring(6);
+			// Skips the first six characters, assumed to be a five-digit code plus separator; a
+			// shorter string has no city and compares as empty text.
+			sx = sx.Substring(System.Math.Min(6, sx.Length));
+			sy = sy.Substring(System.Math.Min(6, sy.Length));
 
 			if (this.sortorder == IdleMonitor.SortOrder.Ascending)
 			{

@@ -16,10 +16,10 @@ namespace IdleMonitor
 
 			string sx = x.ToString();
 			string sy = y.ToString();
-			// Takes the leading five characters as the postal code and sorts them numerically
-			// through the base comparer; shorter strings throw.
-			sx = sx.Substring(0, 5);
-			sy = sy.Substring(0, 5);
+			// Takes the leading five characters, or the whole of a shorter string, as the postal
+			// code and sorts them numerically through the base comparer.
+			sx = sx.Substring(0, System.Math.Min(5, sx.Length));
+			sy = sy.Substring(0, System.Math.Min(5, sy.Length));
 
 			return base.Compare(sx, sy);
 		}

@@ -392,7 +392,7 @@ namespace IdleMonitor
             Bitmap bitmap = new Bitmap(640, 800);
             string bitmapFilePath = Path.GetTempPath() + Path.GetRandomFileName() + ".png";
 
-            // Bitmap は Dispose しない。
+            // Bitmap は保存後に Dispose する。
             using (Graphics g = Graphics.FromImage(bitmap))
             {
                 g.Clear(Color.White);
@@ -429,6 +429,7 @@ namespace IdleMonitor
 
                 bitmap.Save(bitmapFilePath, ImageFormat.Png);
             }
+            bitmap.Dispose();
 
             return bitmapFilePath;
         }

@@ -25,7 +25,7 @@ namespace IdleMonitor
                     "MS_409",                                                                                                                          // locale
                     user == null || user.Length == 0 ? null : (((domain == null || domain.Length == 0) ? "" : domain + "\\") + user),                 // userName
                     password == null || password.Length == 0 ? null : password,                                                                       // password
-                    domain == null || domain.Length == 0 ? null : "ntdlmdomain:DOMAIN",                                                               // authority
+                    domain == null || domain.Length == 0 ? null : "ntlmdomain:" + domain,                                                             // authority
                     ImpersonationLevel.Impersonate,                                                                                                    // impersonation Level
                     AuthenticationLevel.Default,                                                                                                       // authentication Level
                     true,                                                                                                                              // enable Privileges
@@ -45,7 +45,7 @@ namespace IdleMonitor
 
         public void Close()
         {
-            scope.Clone();
+            scope = null;
         }
 
         #endregion
@@ -95,7 +95,10 @@ namespace IdleMonitor
                         data.Add(propertyName, mnObj[propertyName]);
                     }
                     wmiInfoList.Add(data);
+                    mnObj.Dispose();
                 }
+                mnObjList.Dispose();
+                searcher.Dispose();
             }
 
             return wmiInfoList;

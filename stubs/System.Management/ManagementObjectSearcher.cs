@@ -2,6 +2,7 @@
 // "SELECT <properties or *> FROM <class>" for this machine, freshly at each Get().
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Text.RegularExpressions;
 
 namespace System.Management
@@ -23,7 +24,7 @@ namespace System.Management
         }
     }
 
-    public class ManagementObject
+    public class ManagementObject : Component
     {
         private readonly Dictionary<string, object> properties;
 
@@ -46,7 +47,7 @@ namespace System.Management
         }
     }
 
-    public class ManagementObjectCollection : IEnumerable
+    public class ManagementObjectCollection : IEnumerable, IDisposable
     {
         private readonly List<ManagementObject> objects;
 
@@ -59,9 +60,16 @@ namespace System.Management
         {
             return objects.GetEnumerator();
         }
+
+        /// <summary>
+        /// Holds nothing that needs releasing here.
+        /// </summary>
+        public void Dispose()
+        {
+        }
     }
 
-    public class ManagementObjectSearcher
+    public class ManagementObjectSearcher : Component
     {
         private static readonly Regex SELECT = new Regex(@"^\s*SELECT\s+(\*|\w+(?:\s*,\s*\w+)*)\s+FROM\s+(\w+)\s*$", RegexOptions.IgnoreCase);
 

@@ -2,6 +2,7 @@
 // from its /proc and /etc, and sends nothing over the network.
 using System.Net;
 using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 
 namespace System.Management
 {
@@ -16,14 +17,18 @@ namespace System.Management
     }
 
     /// <summary>
-    /// Holds the connection settings; this machine is read as the current user, so none is checked.
+    /// Holds the connection settings; this machine is read as the current user, so only the form
+    /// of the authority is checked.
     /// </summary>
     public class ConnectionOptions
     {
+        internal readonly string authority;
+
         public ConnectionOptions(string locale, string username, string password, string authority,
             ImpersonationLevel impersonation, AuthenticationLevel authentication, bool enablePrivileges,
             object context, TimeSpan timeout)
         {
+            this.authority = authority;
         }
     }
 
@@ -42,20 +47,19 @@ namespace System.Management
 
         /// <summary>
         /// Succeeds for a path that names no machine, or names this one; any other machine is
-        /// answered as an unreachable one.
+        /// answered as an unreachable one. An authority must name NTLM or Kerberos.
         /// </summary>
         public void Connect()
         {
+            if (options.authority != null && !Regex.IsMatch(options.authority, "^(ntlmdomain|kerberos):", RegexOptions.IgnoreCase))
+            {
+                throw new ManagementException("Invalid parameter ");
+            }
             string machine = path.StartsWith("\\\\") ? path.Substring(2).Split('\\')[0] : ".";
             if (!IsThisMachine(machine))
             {
                 throw new COMException("The RPC server is unavailable. (Exception from HRESULT: 0x800706BA)", RPC_S_SERVER_UNAVAILABLE);
             }
-        }
-
-        public ManagementScope Clone()
-        {
-            return new ManagementScope(path, options);
         }
 
         private static bool IsThisMachine(string machine)

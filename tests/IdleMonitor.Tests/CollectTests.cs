@@ -14,6 +14,7 @@ namespace IdleMonitor.Tests
             using (FormMain form = ShowMainForm())
             {
                 form.textBoxComputers.Text = "localhost\r\nno-such-computer.invalid\r\n127.0.0.1";
+                form.textBoxDomain.Text = "WORKGROUP";
                 form.buttonCollect.PerformClick();
 
                 Assert.Contains("no-such-computer.invalid: The RPC server is unavailable.", form.toolStripStatusLabel.Text);

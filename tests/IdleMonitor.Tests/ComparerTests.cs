@@ -60,6 +60,8 @@ namespace IdleMonitor.Tests
         {
             Assert.True(new GermanPostalCodeCityByCityComparer().Compare("22307 Hamburg", "10115 Zwickau") < 0);
             Assert.True(new GermanPostalCodeCityByPostalCodeComparer().Compare("22307 Hamburg", "10115 Zwickau") > 0);
+            Assert.True(new GermanPostalCodeCityByCityComparer().Compare("22307", "10115 Berlin") < 0);
+            Assert.True(new GermanPostalCodeCityByPostalCodeComparer().Compare("123", "10115 Berlin") < 0);
         }
     }
 }

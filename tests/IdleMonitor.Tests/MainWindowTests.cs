@@ -46,10 +46,12 @@ namespace IdleMonitor.Tests
             Archive archive = NewArchive();
             archive.SetComputer("10.0.0.2", "pc2", "Windows 7", "SP1", "Core i5", 4096, 12, 34, new DateTime(2026, 3, 5, 10, 0, 0));
             archive.SetComputer("10.0.0.1", "pc1", "Windows XP", "SP3", "Pentium", 512, 1, 2, new DateTime(2026, 3, 5, 11, 0, 0));
+            archive.SetComputer("10.0.0.3", "pc3", "Windows 7", "", "Core i5", null, null, null, new DateTime(2026, 3, 5, 12, 0, 0));
 
             using (FormMain form = ShowMainForm())
             {
-                Assert.Equal(new[] { "10.0.0.1", "10.0.0.2" }, Column(form.listViewComputers, 0));
+                Assert.Equal(new[] { "10.0.0.1", "10.0.0.2", "10.0.0.3" }, Column(form.listViewComputers, 0));
+                Assert.Equal(new[] { "512", "4096", "" }, Column(form.listViewComputers, 5));
                 Assert.Equal(new[] { "10.0.0.2", "pc2", "Windows 7", "SP1", "Core i5", "4096", "12", "34", new DateTime(2026, 3, 5, 10, 0, 0).ToString() },
                     form.listViewComputers.Items[1].SubItems.Cast<ListViewItem.ListViewSubItem>().Select(cell => cell.Text).ToArray());
             }
