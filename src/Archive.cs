@@ -190,7 +190,7 @@ namespace IdleMonitor
 			, string processName
 			, string processId
 			, long kernelModeTime
-			, long pserModeTime
+			, long userModeTime
 		)
 		{
 			using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + DB_FILE))
@@ -224,7 +224,7 @@ namespace IdleMonitor
 						command.Parameters.AddWithValue("@process_name", processName);
 						command.Parameters.AddWithValue("@process_id", processId);
 						command.Parameters.AddWithValue("@kernel_mode_time", kernelModeTime);
-						command.Parameters.AddWithValue("@user_mode_time", pserModeTime);
+						command.Parameters.AddWithValue("@user_mode_time", userModeTime);
 
 						command.ExecuteNonQuery();
 					}

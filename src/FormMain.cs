@@ -105,7 +105,7 @@ namespace IdleMonitor
         private void Collect(string computer)
         {
             WmiInformation wmi = new WmiInformation();
-            wmi.Connecte(computer, textBoxDomain.Text, textBoxUser.Text, textBoxPassword.Text, "root\\cimv2");
+            wmi.Connect(computer, textBoxDomain.Text, textBoxUser.Text, textBoxPassword.Text, "root\\cimv2");
 
             Dictionary<string, object> os = wmi.GetWmiInfoList("Win32_OperatingSystem",
                 "CSName", "Caption", "CSDVersion", "TotalVisibleMemorySize", "FreePhysicalMemory")[0];

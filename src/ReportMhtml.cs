@@ -193,20 +193,20 @@ namespace IdleMonitor
                 List<ArchiveProcessInformation> procInfoList = archive.GetProcessInformationArray(computerInfo.computerId, startDate, endDate);
 
                 // 同じ名前、同じpidのプロセスは重複しているので削除
-                List<ArchiveProcessInformation> procInfoList2 = new List<ArchiveProcessInformation>();
+                List<ArchiveProcessInformation> uniqueProcInfoList = new List<ArchiveProcessInformation>();
                 foreach (ArchiveProcessInformation procInfo in procInfoList)
                 {
                     // Contains relies on the equality defined by ArchiveProcessInformation; rows
                     // equal under it are counted once so their times are not summed twice.
-                    if (!procInfoList2.Contains(procInfo))
+                    if (!uniqueProcInfoList.Contains(procInfo))
                     {
-                        procInfoList2.Add(procInfo);
+                        uniqueProcInfoList.Add(procInfo);
                     }
                 }
 
                 // Userプロセス＋Kernelプロセスのプロセス名毎Time集計
                 Dictionary<string, ProcessTimeInfo> procNameMap = new Dictionary<string, ProcessTimeInfo>();
-                foreach (ArchiveProcessInformation procInfo in procInfoList2)
+                foreach (ArchiveProcessInformation procInfo in uniqueProcInfoList)
                 {
                     if (!procNameMap.ContainsKey(procInfo.processName))
                     {
@@ -228,29 +228,29 @@ namespace IdleMonitor
                 procTimeInfoList.Reverse();
 
                 // Computers with at most one process name produce no section at all.
-                OutputProgress(computerInfo, procTimeInfoList);
+                OutputProcess(computerInfo, procTimeInfoList);
             }
             OutputHtmlFooter();
 
             // Mhtmlデータ出力
-            string htnmlFilePath = Path.GetTempPath() + Path.GetRandomFileName() + ".html";
+            string htmlFilePath = Path.GetTempPath() + Path.GetRandomFileName() + ".html";
             {
                 // Written with the system default code page, so non-ASCII process names depend on
                 // that encoding.
-                StreamWriter writer = new StreamWriter(new FileStream(htnmlFilePath, FileMode.Create), Encoding.Default);
+                StreamWriter writer = new StreamWriter(new FileStream(htmlFilePath, FileMode.Create), Encoding.Default);
                 writer.Write(html.ToString());
                 writer.Close();
             }
 
-            // The image paths are the ones collected by OutputProgress; the HTML refers to them by
+            // The image paths are the ones collected by OutputProcess; the HTML refers to them by
             // file name only, which is how the archive links each image to its part.
-            string mhtmlFilePath = ToMhtmlFile(htnmlFilePath, bitmapFileList);
+            string mhtmlFilePath = ToMhtmlFile(htmlFilePath, bitmapFileList);
 
             try
             {
                 // Temporary HTML and PNG files are removed after packing; a failure to delete is
                 // ignored so the MHTML path is still returned.
-                File.Delete(htnmlFilePath);
+                File.Delete(htmlFilePath);
                 foreach (string bitmapFilePath in bitmapFileList)
                 {
                     File.Delete(bitmapFilePath);
@@ -315,7 +315,7 @@ namespace IdleMonitor
         /// Appends one computer's section: a header with name and IP, a table of process shares,
         /// and the chart in a cell spanning all rows.
         /// </summary>
-        private void OutputProgress(ArchiveComputerInformation computerInformation, List<ProcessTimeInfo> processTimeInfoList)
+        private void OutputProcess(ArchiveComputerInformation computerInformation, List<ProcessTimeInfo> processTimeInfoList)
         {
             // Idle Process しか取得できなかった場合は出力しない
             if (processTimeInfoList.Count <= 1)
@@ -333,7 +333,7 @@ namespace IdleMonitor
 
             // Image creation happens before any HTML for this computer is written, and the path is
             // kept for packing and later deletion.
-            string bitmapFilePath = GetGraphBitmp(processTimeInfoList);
+            string bitmapFilePath = GetGraphBitmap(processTimeInfoList);
             bitmapFileList.Add(bitmapFilePath);
 
             html.Append("<HR>\n");
@@ -387,7 +387,7 @@ namespace IdleMonitor
         /// Draws the pie chart and its legend onto a 640x800 white bitmap and saves it as a
         /// temporary PNG, returning the file path.
         /// </summary>
-        private string GetGraphBitmp(List<ProcessTimeInfo> processTimeInfoList)
+        private string GetGraphBitmap(List<ProcessTimeInfo> processTimeInfoList)
         {
             Bitmap bitmap = new Bitmap(640, 800);
             string bitmapFilePath = Path.GetTempPath() + Path.GetRandomFileName() + ".png";

@@ -18,7 +18,7 @@ namespace IdleMonitor
         /// Opens a WMI connection to the given machine and namespace; must be called before any
         /// query, since both query methods use the scope set here.
         /// </summary>
-        public void Connecte(string machineName, string domain, string user, string password, string namespaceName)
+        public void Connect(string machineName, string domain, string user, string password, string namespaceName)
         {
             ConnectionOptions connection = null;
             connection = new ConnectionOptions(
