@@ -241,7 +241,7 @@ namespace IdleMonitor
 				using (SQLiteCommand command = conn.CreateCommand())
 				{
 					conn.Open();
-					command.CommandText = String.Format(
+					command.CommandText =
 						  "SELECT"
 						+ "      id    "
 						+ "    , ip    "
@@ -256,8 +256,7 @@ namespace IdleMonitor
 						+ " FROM"
 						+ "    computer"
 						+ " ORDER BY"
-						+ "    ip"
-					);
+						+ "    ip";
 
 					using (SQLiteDataReader reader = command.ExecuteReader())
 					{

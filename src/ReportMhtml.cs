@@ -275,8 +275,7 @@ namespace IdleMonitor
             mail.Attachments.Add(new Attachment(htmlFile, "text/html"));
             foreach (string bitmapFilePath in bitmapFileList)
             {
-                Attachment bmpAttachment = new Attachment(bitmapFilePath, "image/png");
-                mail.Attachments.Add(bmpAttachment);
+                mail.Attachments.Add(new Attachment(bitmapFilePath, "image/png"));
             }
 
             string mhtmlFilePath = Path.GetTempPath() + Path.GetRandomFileName() + ".mht";

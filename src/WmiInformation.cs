@@ -20,8 +20,7 @@ namespace IdleMonitor
         /// </summary>
         public void Connect(string machineName, string domain, string user, string password, string namespaceName)
         {
-            ConnectionOptions connection = null;
-            connection = new ConnectionOptions(
+            ConnectionOptions connection = new ConnectionOptions(
                     "MS_409",                                                                                                                          // locale
                     user == null || user.Length == 0 ? null : (((domain == null || domain.Length == 0) ? "" : domain + "\\") + user),                 // userName
                     password == null || password.Length == 0 ? null : password,                                                                       // password
